@@ -13,4 +13,9 @@ public class StringDecoder
 		}
 		return string.Intern(new string(chars));
 	}
+
+	public static string Decrypt(string text)
+	{
+		return Decode(text);
+	}
 }

@@ -37,19 +37,19 @@ namespace VelmeDor
         /// <param name="filename">Filename.</param>
         public static int fileopen(string path, string filename)
         {
-            filehndl = File.OpenText(path + @"\" + filename);
+            filehndl = File.OpenText(path + "/" + filename);
             return 1;
         }
 
         public static int fileOpenToWrite(string path, string filename)
         {
-            if (!File.Exists(path + @"\" + filename))
+            if (!File.Exists(path + "/" + filename))
             {
-                fileWriteHndl = File.CreateText(path + @"\" + filename);
+                fileWriteHndl = File.CreateText(path + "/" + filename);
             }
             else
             {
-                fileWriteHndl = File.AppendText(path + @"\" + filename);
+                fileWriteHndl = File.AppendText(path + "/" + filename);
             }
             return 1;
         }
@@ -290,7 +290,7 @@ namespace VelmeDor
             } // try
             catch (Exception ex)
             {
-                string path = System.Windows.Forms.Application.StartupPath + @"\IFCSVFileErrorLog.txt";
+                string path = System.Windows.Forms.Application.StartupPath + "/IFCSVFileErrorLog.txt";
                 StreamWriter fileHook = new StreamWriter(path, true, System.Text.Encoding.Default);
                 string message = "\nCSVFIleError:\n" + ex.Message;
                 fileHook.WriteLine(message);
@@ -343,7 +343,7 @@ namespace VelmeDor
             catch (Exception ex)
             {
 
-                string path = System.Windows.Forms.Application.StartupPath + @"\IFCSVFileErrorLog.txt";
+                string path = System.Windows.Forms.Application.StartupPath + "/IFCSVFileErrorLog.txt";
                 StreamWriter fileHook = new StreamWriter(path, true, System.Text.Encoding.Default);
                 string message = "\nFileError:\n" + ex.Message;
                 fileHook.WriteLine(message);

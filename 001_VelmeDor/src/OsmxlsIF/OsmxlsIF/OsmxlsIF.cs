@@ -21,10 +21,10 @@ namespace VelmeDor
             {
                 // Create a new Excel Workbook and a sheet
                 HSSFWorkbook hssfworkbook = new HSSFWorkbook();
-                HSSFSheet worksheet = hssfworkbook.CreateSheet("Sheet1");
+                HSSFSheet worksheet = (HSSFSheet)hssfworkbook.CreateSheet("Sheet1");
 
                 // Create a header row
-                HSSFRow headerRow = worksheet.CreateRow(0);
+                HSSFRow headerRow = (HSSFRow)worksheet.CreateRow(0);
 
                 //label the columns appropriately with the columnName
                 foreach (DataColumn column in myDataTable.Columns)
@@ -43,7 +43,7 @@ namespace VelmeDor
                     int worksheetRowCounter = rowIndex++;
 
                     // Create each row on the Excel Worksheet
-                    HSSFRow dataRow = worksheet.CreateRow(worksheetRowCounter);
+                    HSSFRow dataRow = (HSSFRow)worksheet.CreateRow(worksheetRowCounter);
 
                     // Create Cells for each Column in the Datatable
                     foreach (DataColumn column in myDataTable.Columns)
