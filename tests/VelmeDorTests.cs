@@ -39,7 +39,7 @@ namespace BackEnd.Tests
             Assert.Equal(3, table.Rows.Count);
         }
 
-        string WriteXls(int headerRow)
+        string WriteXls()
         {
             DataTable table = new DataTable();
             table.Columns.Add("Name");
@@ -149,7 +149,7 @@ namespace BackEnd.Tests
         [Fact]
         public void WritesDataTableToXls()
         {
-            HSSFWorkbook workbook = new HSSFWorkbook(File.OpenRead(WriteXls(0)));
+            HSSFWorkbook workbook = new HSSFWorkbook(File.OpenRead(WriteXls()));
             NPOI.SS.UserModel.ISheet sheet = workbook.GetSheet("Sheet1");
             Assert.Equal("Note", sheet.GetRow(0).GetCell(1).StringCellValue);
             Assert.Equal("Hello, world", sheet.GetRow(1).GetCell(1).StringCellValue);
@@ -165,7 +165,7 @@ namespace BackEnd.Tests
         [Fact]
         public void ReadsXlsIntoDataTable()
         {
-            string path = WriteXls(0);
+            string path = WriteXls();
             foreach (DataTable table in new[] { OsmxlsIF.ReadExcelinDT(path, "Sheet1", 0), OsmxlsIF.ReadExcelinDT(path, 0, 0), OsmxlsIF.ReadExcelinDT(path) })
             {
                 Assert.Equal(new[] { "Name", "Note" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
@@ -178,7 +178,7 @@ namespace BackEnd.Tests
         [Fact]
         public void XlsWithoutTheHeaderRowGivesItsMessageAndAnEmptyTable()
         {
-            string path = WriteXls(0);
+            string path = WriteXls();
             foreach (Func<DataTable> read in new Func<DataTable>[] { () => OsmxlsIF.ReadExcelinDT(path, "Sheet1", 9), () => OsmxlsIF.ReadExcelinDT(path, 0, 9) })
             {
                 string[] shown = null;
@@ -192,7 +192,7 @@ namespace BackEnd.Tests
         [Fact]
         public void ConvertsXlsToTextAndCsv()
         {
-            string path = WriteXls(0);
+            string path = WriteXls();
             Assert.Equal(1, OsmxlsIF.convertXLStoText(path, PathOf("out/data.txt")));
             Assert.Equal(new[] { "Name\tNote", "Ann\tHello, world", "Bob\tplain" }, File.ReadAllLines(PathOf("out/data.txt")));
             Assert.Equal(1, OsmxlsIF.convertXLStoCSV(path, PathOf("out/data.csv")));

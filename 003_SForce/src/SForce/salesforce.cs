@@ -1062,7 +1062,7 @@ namespace SForce
                     {
                         for (int j = 0; j < dtresult.Length; j++)
                         {
-                            if (searchRecords[i].record.type.ToLower().Equals(dtresult[j].TableName))
+                            if (searchRecords[i].record.type.ToLower().Equals(dtresult[j].TableName.ToLower()))
                             {
                                 sObject namerecord = searchRecords[i].record;
                                 DataRow dr = dtresult[j].NewRow();
