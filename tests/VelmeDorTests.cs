@@ -47,7 +47,7 @@ namespace BackEnd.Tests
             table.Rows.Add("Ann", "Hello, world");
             table.Rows.Add("Bob", "plain");
             string path = PathOf("data.xls");
-            OsmxlsIF.WriteDataTableToExcel(table, "Sheet1", path);
+            OsmxlsIF.WriteDataTableToExcel(table, "People", path);
             return path;
         }
 
@@ -150,7 +150,7 @@ namespace BackEnd.Tests
         public void WritesDataTableToXls()
         {
             HSSFWorkbook workbook = new HSSFWorkbook(File.OpenRead(WriteXls()));
-            NPOI.SS.UserModel.ISheet sheet = workbook.GetSheet("Sheet1");
+            NPOI.SS.UserModel.ISheet sheet = workbook.GetSheet("People");
             Assert.Equal("Note", sheet.GetRow(0).GetCell(1).StringCellValue);
             Assert.Equal("Hello, world", sheet.GetRow(1).GetCell(1).StringCellValue);
             Assert.Equal(2, sheet.LastRowNum);
@@ -159,14 +159,14 @@ namespace BackEnd.Tests
             table.Columns.Add("Id");
             table.Rows.Add("7");
             Stream stream = OsmxlsIF.WriteDataTabletoStream(table);
-            Assert.Equal("7", new HSSFWorkbook(stream).GetSheetAt(0).GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal("7", new HSSFWorkbook(stream).GetSheet("Sheet1").GetRow(1).GetCell(0).StringCellValue);
         }
 
         [Fact]
         public void ReadsXlsIntoDataTable()
         {
             string path = WriteXls();
-            foreach (DataTable table in new[] { OsmxlsIF.ReadExcelinDT(path, "Sheet1", 0), OsmxlsIF.ReadExcelinDT(path, 0, 0), OsmxlsIF.ReadExcelinDT(path) })
+            foreach (DataTable table in new[] { OsmxlsIF.ReadExcelinDT(path, "People", 0), OsmxlsIF.ReadExcelinDT(path, 0, 0), OsmxlsIF.ReadExcelinDT(path) })
             {
                 Assert.Equal(new[] { "Name", "Note" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 Assert.Equal(new object[] { "Ann", "Hello, world" }, table.Rows[0].ItemArray);
@@ -179,7 +179,7 @@ namespace BackEnd.Tests
         public void XlsWithoutTheHeaderRowGivesItsMessageAndAnEmptyTable()
         {
             string path = WriteXls();
-            foreach (Func<DataTable> read in new Func<DataTable>[] { () => OsmxlsIF.ReadExcelinDT(path, "Sheet1", 9), () => OsmxlsIF.ReadExcelinDT(path, 0, 9) })
+            foreach (Func<DataTable> read in new Func<DataTable>[] { () => OsmxlsIF.ReadExcelinDT(path, "People", 9), () => OsmxlsIF.ReadExcelinDT(path, 0, 9) })
             {
                 string[] shown = null;
                 DataTable table = Dialogs.Press("OK", read, form => shown = Dialogs.Texts(form));

@@ -13,7 +13,7 @@ namespace VelmeDor
 {
     public class OsmxlsIF
     {
-        public static Stream WriteDataTabletoStream(DataTable myDataTable)
+        public static Stream WriteDataTabletoStream(DataTable myDataTable, string strSheetName = "Sheet1")
         {
             MemoryStream ms = new MemoryStream();
 
@@ -21,7 +21,7 @@ namespace VelmeDor
             {
                 // Create a new Excel Workbook and a sheet
                 HSSFWorkbook hssfworkbook = new HSSFWorkbook();
-                HSSFSheet worksheet = (HSSFSheet)hssfworkbook.CreateSheet("Sheet1");
+                HSSFSheet worksheet = (HSSFSheet)hssfworkbook.CreateSheet(strSheetName);
 
                 // Create a header row
                 HSSFRow headerRow = (HSSFRow)worksheet.CreateRow(0);
@@ -74,7 +74,7 @@ namespace VelmeDor
         public static void WriteDataTableToExcel(
            DataTable myDataTable, string strSheetName, string strFilePath)
         {
-            MemoryStream ms = WriteDataTabletoStream(myDataTable) as MemoryStream;
+            MemoryStream ms = WriteDataTabletoStream(myDataTable, strSheetName) as MemoryStream;
 
             try
             {
