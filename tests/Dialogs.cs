@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,7 +9,8 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // Presses a button of the dialog that the call opens, as a user would.
+    // Presses a button of each dialog that the call opens, as a user would: the buttons are
+    // named in the order of the dialogs, separated by commas.
     static class Dialogs
     {
         // The texts that the form shows: its controls', and those it draws itself.
@@ -19,20 +21,24 @@ namespace BackEnd.Tests
                 .ToArray();
         }
 
-        public static T Press<T>(string button, Func<T> call, Action<Form> look = null)
+        public static T Press<T>(string buttons, Func<T> call, Action<Form> look = null)
         {
+            Queue<string> left = new Queue<string>(buttons.Split(','));
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    Button found = form.Controls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Text.Replace("&", "").Equals(button, StringComparison.OrdinalIgnoreCase));
+                    Button found = form.Controls.OfType<Button>().FirstOrDefault(b => b.Visible && b.Text.Replace("&", "").Equals(left.Peek(), StringComparison.OrdinalIgnoreCase));
                     if (found == null)
                         continue;
-                    timer.Stop();
+                    left.Dequeue();
+                    if (left.Count == 0)
+                        timer.Stop();
                     if (look != null)
                         look(form);
                     found.PerformClick();
+                    break;
                 }
             };
             timer.Start();

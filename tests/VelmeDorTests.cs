@@ -123,6 +123,9 @@ namespace BackEnd.Tests
             Assert.Equal(1, SoltazoCSVIF.convertCSVtoText(PathOf("data.csv"), PathOf("out/debug.txt"), 2, PathOf("debug.log")));
             Assert.Equal(expected, File.ReadAllLines(PathOf("out/debug.txt")));
             Assert.Contains("Called convertCSVtoText: " + PathOf("data.csv"), File.ReadAllText(PathOf("debug.log")));
+
+            Directory.CreateDirectory(PathOf("out/folder.txt"));
+            Assert.Equal(-1, SoltazoCSVIF.convertCSVtoText(PathOf("data.csv"), PathOf("out/folder.txt")));
         }
 
         [Fact]
@@ -176,6 +179,30 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void ReadsXlsFromItsHeaderRowAndCell()
+        {
+            HSSFWorkbook workbook = new HSSFWorkbook();
+            NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet("People");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("People list");
+            string[][] cells = { new[] { null, "Name", "Note", "Name" }, new[] { "left", "Ann", "Hello", "Ann B" } };
+            for (int i = 0; i < cells.Length; i++)
+            {
+                NPOI.SS.UserModel.IRow row = sheet.CreateRow(i + 1);
+                for (int j = 0; j < 4; j++)
+                    if (cells[i][j] != null)
+                        row.CreateCell(j).SetCellValue(cells[i][j]);
+            }
+            using (FileStream file = File.Create(PathOf("list.xls")))
+                workbook.Write(file);
+
+            foreach (DataTable table in new[] { OsmxlsIF.ReadExcelinDT(PathOf("list.xls"), "People", 1), OsmxlsIF.ReadExcelinDT(PathOf("list.xls"), 0, 1) })
+            {
+                Assert.Equal(new[] { "Name", "Note", "Name3" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(new object[] { "Ann", "Hello", "Ann B" }, table.Rows.Cast<DataRow>().Single().ItemArray);
+            }
+        }
+
+        [Fact]
         public void XlsWithoutTheHeaderRowGivesItsMessageAndAnEmptyTable()
         {
             string path = WriteXls();
@@ -197,6 +224,11 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "Name\tNote", "Ann\tHello, world", "Bob\tplain" }, File.ReadAllLines(PathOf("out/data.txt")));
             Assert.Equal(1, OsmxlsIF.convertXLStoCSV(path, PathOf("out/data.csv")));
             Assert.Equal(new[] { "Name,Note", "Ann,\"Hello, world\"", "Bob,plain" }, File.ReadAllLines(PathOf("out/data.csv")));
+
+            Assert.Equal(1, OsmxlsIF.convertXLStoText(path, path));
+            Assert.Equal(new[] { "Name\tNote", "Ann\tHello, world", "Bob\tplain" }, File.ReadAllLines(path));
+            Assert.Equal(1, OsmxlsIF.convertXLStoCSV(WriteXls(), path));
+            Assert.Equal(new[] { "Name,Note", "Ann,\"Hello, world\"", "Bob,plain" }, File.ReadAllLines(path));
         }
 
         [Fact]
@@ -207,6 +239,8 @@ namespace BackEnd.Tests
             DataTable table = OsmxlsIF.ReadExcelinDT(PathOf("data.xls"));
             Assert.Equal(new[] { "Name", "Note" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(new object[] { "Ann", "Hello, world" }, table.Rows[0].ItemArray);
+
+            Assert.Equal(2, Dialogs.Press("Ok,Cancel", () => OsmxlsIF.convertTexttoXLS(PathOf("data.txt"), PathOf("missing/data.xls"))));
         }
 
         [Fact]
@@ -236,6 +270,18 @@ namespace BackEnd.Tests
             Assert.Contains(path + " file is write protected., close the program which is using this file. Press ok or cancel.", shown);
             Assert.Equal(Constants.ACTIONCANCEL, Dialogs.Press("Cancel", () => SoltazoFileRW.SoltazoWriteToStream(path, "one", true, false)));
             Assert.Equal(Constants.ACTIONFAILED, SoltazoFileRW.SoltazoWriteToStream(path, "one", true, true));
+            Assert.Equal(Constants.ACTIONCANCEL, Dialogs.Press("Ok,Cancel", () => SoltazoFileRW.SoltazoWriteToStream(path, "one", false)));
+            Assert.Equal(Constants.ACTIONCANCEL, Dialogs.Press("Ok,Cancel", () => SoltazoFileRW.SoltazoWriteToStream(path, "one", true, false)));
+        }
+
+        [Fact]
+        public void FailedCopyAsksRetryOrCancelAndKeepsTheDestination()
+        {
+            File.WriteAllText(PathOf("new.txt"), "new");
+            File.WriteAllText(PathOf("old.txt"), "old");
+            Assert.Equal(Constants.ACTIONCANCEL, Dialogs.Press("Cancel", () => SoltazoFileRW.SoltazoFileCopy(PathOf("new.txt"), PathOf("old.txt"), false)));
+            Assert.Equal("old", File.ReadAllText(PathOf("old.txt")));
+            Assert.Equal(Constants.ACTIONCANCEL, Dialogs.Press("Ok,Cancel", () => SoltazoFileRW.SoltazoFileCopy(PathOf("new.txt"), PathOf("missing/new.txt"), true)));
         }
 
         [Fact]

@@ -368,6 +368,8 @@ namespace VelmeDor
         {
             DataTable dt = new DataTable();
             string[] columns = readNextLineInArray(filehndl);   // first line is always the structure of data
+            if (columns == null)
+                return dt;
             int rowsReturned = 0;
             int numberOfColumns = 0;
 
@@ -414,42 +416,46 @@ namespace VelmeDor
         public static DataTable readCSVinDT(string path)
         {
             DataTable dt = new DataTable();
-            StreamReader sr = new StreamReader(path);
-            string[] columns = readNextLineInArray(sr);   // first line is always the structure of data
-            int rowsReturned = 0;
-            int numberOfColumns = 0;
-
-            // Read columns from CSV file
-            for (int k = 0; k < columns.Length; k++)
+            using (StreamReader sr = new StreamReader(path))
             {
-                dt.Columns.Add(columns[k].ToString());
-                numberOfColumns = numberOfColumns + 1;
-            }
+                string[] columns = readNextLineInArray(sr);   // first line is always the structure of data
+                if (columns == null)
+                    return dt;
+                int rowsReturned = 0;
+                int numberOfColumns = 0;
 
-            // Read subsequent rows from CSV file
-
-            string[] rec;
-
-            while ((rec = readNextLineInArray(sr)) != null)
-            {
-                int count = rec.Length;
-                if (numberOfColumns < rec.Length)
-                    count = numberOfColumns;
-
-                String[] temp = new String[numberOfColumns];
-                for (int i = 0; i < count; i++)
+                // Read columns from CSV file
+                for (int k = 0; k < columns.Length; k++)
                 {
-                    temp[i] = rec[i];
-                    if (ShowMessages)
-                    {
-                        MessageBox.Show("" + i + StringDecoder.Decrypt("\\") + rec[i].ToString());
-                    }
+                    dt.Columns.Add(columns[k].ToString());
+                    numberOfColumns = numberOfColumns + 1;
                 }
 
-                dt.Rows.Add(temp);
-                rowsReturned++;
+                // Read subsequent rows from CSV file
+
+                string[] rec;
+
+                while ((rec = readNextLineInArray(sr)) != null)
+                {
+                    int count = rec.Length;
+                    if (numberOfColumns < rec.Length)
+                        count = numberOfColumns;
+
+                    String[] temp = new String[numberOfColumns];
+                    for (int i = 0; i < count; i++)
+                    {
+                        temp[i] = rec[i];
+                        if (ShowMessages)
+                        {
+                            MessageBox.Show("" + i + StringDecoder.Decrypt("\\") + rec[i].ToString());
+                        }
+                    }
+
+                    dt.Rows.Add(temp);
+                    rowsReturned++;
+                }
+                sr.Close();
             }
-            sr.Close();
 
             // return the datatable
             return dt;
@@ -459,6 +465,8 @@ namespace VelmeDor
         {
             DataTable dt = new DataTable();
             string[] columns = readNextLineInArray(filehndl);   // first line is always the structure of data
+            if (columns == null)
+                return dt;
             int rowsReturned = 0;
             int numberOfColumns = 0;
 
@@ -605,29 +613,28 @@ namespace VelmeDor
                     }
                 }
 
-                StreamReader textsr = new StreamReader(filetoread);
-                StreamWriter textwr = new StreamWriter(textfiletowrite);
-
-                string[] columnToReadInArray;
-                while ((columnToReadInArray = readNextLineInArray(textsr)) != null)
+                using (StreamReader textsr = new StreamReader(filetoread))
+                using (StreamWriter textwr = new StreamWriter(textfiletowrite))
                 {
-                    string sbstr = "";
-                    for (int i = 0; i < columnToReadInArray.Length; i++)
+                    string[] columnToReadInArray;
+                    while ((columnToReadInArray = readNextLineInArray(textsr)) != null)
                     {
-                        sbstr = sbstr + columnToReadInArray[i].ToString() + "\t";
+                        string sbstr = "";
+                        for (int i = 0; i < columnToReadInArray.Length; i++)
+                        {
+                            sbstr = sbstr + columnToReadInArray[i].ToString() + "\t";
+                        }
+                        textwr.WriteLine(sbstr);
                     }
-                    textwr.WriteLine(sbstr);
+                    textwr.Close();
+                    textsr.DiscardBufferedData();
+                    textsr.Close();
                 }
-                textwr.Close();
-                textsr.DiscardBufferedData();
-                textsr.Close();
                 SoltazoFileRW.SoltazoFileDelete(filetoread, false);
                 return 1;
             }
             catch (Exception)
             {
-                convertCSVtoText(csvfiletoread, textfiletowrite);
-
                 return -1;
             }
 
@@ -673,27 +680,28 @@ namespace VelmeDor
                     }
                 }
 
-                StreamReader textsr = new StreamReader(filetoread);
-                StreamWriter textwr = new StreamWriter(textfiletowrite);
-
-                if (debug > 1)
-                    msgstr.Append("\n");
-
-                string[] columnToReadInArray;
-                while ((columnToReadInArray = readNextLineInArray(textsr, debug, msgfile)) != null)
+                using (StreamReader textsr = new StreamReader(filetoread))
+                using (StreamWriter textwr = new StreamWriter(textfiletowrite))
                 {
-                    string sbstr = "";
-                    if (debug > 2)
-                        msgstr.Append("\nDelimeters of current record: " + columnToReadInArray.Length + ".\n");
-                    for (int i = 0; i < columnToReadInArray.Length; i++)
+                    if (debug > 1)
+                        msgstr.Append("\n");
+
+                    string[] columnToReadInArray;
+                    while ((columnToReadInArray = readNextLineInArray(textsr, debug, msgfile)) != null)
                     {
-                        sbstr = sbstr + columnToReadInArray[i].ToString() + "\t";
+                        string sbstr = "";
+                        if (debug > 2)
+                            msgstr.Append("\nDelimeters of current record: " + columnToReadInArray.Length + ".\n");
+                        for (int i = 0; i < columnToReadInArray.Length; i++)
+                        {
+                            sbstr = sbstr + columnToReadInArray[i].ToString() + "\t";
+                        }
+                        textwr.WriteLine(sbstr);
                     }
-                    textwr.WriteLine(sbstr);
+                    textwr.Close();
+                    textsr.DiscardBufferedData();
+                    textsr.Close();
                 }
-                textwr.Close();
-                textsr.DiscardBufferedData();
-                textsr.Close();
                 SoltazoFileRW.SoltazoFileDelete(filetoread, false);
                 if (debug > 1)
                 {

@@ -45,6 +45,8 @@ namespace VelmeDor
     {
      components.Dispose();
     }
+    if (IconPB.Image != null)
+     IconPB.Image.Dispose();
    }
    base.Dispose( disposing );
   }

@@ -29,16 +29,19 @@ namespace VelmeDor
 					{
 						sw = new StreamWriter(path);
 					}
-					sw.WriteLine(msg);
-					sw.Flush();
-					sw.Close();
+					using (sw)
+					{
+						sw.WriteLine(msg);
+						sw.Flush();
+						sw.Close();
+					}
 				}
 				catch(Exception ex)
 				{
 					dr = SoltazoMessageBox(path + " file is write protected., close the program which is using this file. Press ok or cancel.", "", Constants.WARNING_ICON);
 					if(dr == DialogResult.Retry)
 					{
-						SoltazoWriteToStream(path, msg, append);
+						return SoltazoWriteToStream(path, msg, append);
 					}
 					else if (dr == DialogResult.Cancel)
 					{
@@ -64,9 +67,12 @@ namespace VelmeDor
 					{
 						sw = new StreamWriter(path);
 					}
-					sw.WriteLine(msg);
-					sw.Flush();
-					sw.Close();
+					using (sw)
+					{
+						sw.WriteLine(msg);
+						sw.Flush();
+						sw.Close();
+					}
 				}
 				catch(Exception ex)
 				{
@@ -75,7 +81,7 @@ namespace VelmeDor
 						dr = SoltazoMessageBox(path + " file is write protected., close the program which is using this file. Press ok or cancel.", "", Constants.WARNING_ICON);
 						if(dr == DialogResult.Retry)
 						{
-							SoltazoWriteToStream(path, msg, append);
+							return SoltazoWriteToStream(path, msg, append);
 						}
 						else if (dr == DialogResult.Cancel)
 						{
@@ -106,7 +112,7 @@ namespace VelmeDor
 					dr = SoltazoMessageBox(path + " file is write protected., close the program which is using this file. Press ok or cancel.", "", Constants.WARNING_ICON);
 					if(dr == DialogResult.Retry)
 					{
-						SoltazoFileDelete(path);
+						return SoltazoFileDelete(path);
 					}
 					else if (dr == DialogResult.Cancel)
 					{
@@ -140,7 +146,7 @@ namespace VelmeDor
 						dr = SoltazoMessageBox(path + " file is write protected., close the program which is using this file. Press ok or cancel.", "", Constants.WARNING_ICON);
 						if(dr == DialogResult.Retry)
 						{
-							SoltazoFileDelete(path, true);
+							return SoltazoFileDelete(path, false);
 						}
 						else if (dr == DialogResult.Cancel)
 						{
@@ -169,7 +175,8 @@ namespace VelmeDor
 			int _returnVal;
 			if(File.Exists(path))
 			{
-				SoltazoFileDelete(path2, false);
+				if(overwrite)
+					SoltazoFileDelete(path2, false);
 				try
 				{
 					if(!File.Exists(path2))
@@ -186,7 +193,7 @@ namespace VelmeDor
 					dr = SoltazoMessageBox(path2 + " file is write protected., close the program which is using this file. Press ok or cancel.", "", Constants.WARNING_ICON);
 					if(dr == DialogResult.Retry)
 					{
-						SoltazoFileCopy(path, path2, true);
+						return SoltazoFileCopy(path, path2, true);
 					}
 					else if (dr == DialogResult.Cancel)
 					{

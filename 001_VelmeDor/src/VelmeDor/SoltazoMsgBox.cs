@@ -43,6 +43,8 @@ namespace VelmeDor
                 {
                     components.Dispose();
                 }
+                if (picAlert.Image != null)
+                    picAlert.Image.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -169,6 +171,9 @@ namespace VelmeDor
                 width = 800;
                 
                 y = y + 50;
+                txtMsg.Height = txtMsg.Height + 50;
+                btnReturn.Top = btnReturn.Top + 50;
+                btnHelp.Top = btnHelp.Top + 50;
                 
             }
             if(SoltazoFileRW._iconToDisplay > 0)

@@ -42,6 +42,8 @@ namespace VelmeDor
 				{
 					components.Dispose();
 				}
+				if (picAlert.Image != null)
+					picAlert.Image.Dispose();
 			}
 			base.Dispose( disposing );
 		}

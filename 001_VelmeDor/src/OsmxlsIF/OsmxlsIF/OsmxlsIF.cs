@@ -66,6 +66,7 @@ namespace VelmeDor
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show("Exception: " + ex.Message, "Error");
+                ms = null;
             }
             return ms;
         }
@@ -75,6 +76,8 @@ namespace VelmeDor
            DataTable myDataTable, string strSheetName, string strFilePath)
         {
             MemoryStream ms = WriteDataTabletoStream(myDataTable, strSheetName) as MemoryStream;
+            if (ms == null)
+                return;
 
             try
             {
@@ -129,21 +132,21 @@ namespace VelmeDor
                         cell.SetCellValue("Missing");
                     }
 
-                    dtTable.Columns.Add(cell.ToString());
+                    dtTable.Columns.Add(dtTable.Columns.Contains(cell.ToString()) ? cell.ToString() + j : cell.ToString());
                 }
 
                 int rowCount = sheet.LastRowNum;
-                for (int i = (sheet.FirstRowNum + 1); i <= rowCount; i++)
+                for (int i = (rowHeaders + 1); i <= rowCount; i++)
                 {
                     HSSFRow row = (HSSFRow)sheet.GetRow(i);
                     DataRow dataRow = dtTable.NewRow();
 
                     if (row != null)
                     {
-                        for (int j = row.FirstCellNum; j < cellCount; j++)
+                        for (int j = headerRow.FirstCellNum; j < cellCount; j++)
                         {
                             if (row.GetCell(j) != null)
-                                dataRow[j] = row.GetCell(j).ToString();
+                                dataRow[j - headerRow.FirstCellNum] = row.GetCell(j).ToString();
                         }
                     }
 
@@ -192,22 +195,22 @@ namespace VelmeDor
                         cell.SetCellValue("Missing");
                     }
 
-                    dtTable.Columns.Add(cell.ToString());
+                    dtTable.Columns.Add(dtTable.Columns.Contains(cell.ToString()) ? cell.ToString() + j : cell.ToString());
                 }
 
                 int rowCount = sheet.LastRowNum;
 
-                for (int i = (sheet.FirstRowNum + 1); i <= rowCount; i++)
+                for (int i = (rowHeaders + 1); i <= rowCount; i++)
                 {
                     HSSFRow row = (HSSFRow)sheet.GetRow(i);
                     DataRow dataRow = dtTable.NewRow();
 
                     if (row != null)
                     {
-                        for (int j = row.FirstCellNum; j < cellCount; j++)
+                        for (int j = headerRow.FirstCellNum; j < cellCount; j++)
                         {
                             if (row.GetCell(j) != null)
-                                dataRow[j] = row.GetCell(j).ToString();
+                                dataRow[j - headerRow.FirstCellNum] = row.GetCell(j).ToString();
                         }
                     }
 
@@ -260,7 +263,7 @@ namespace VelmeDor
                         cell.SetCellValue("Missing");
                     }
 
-                    dtTable.Columns.Add(cell.ToString());
+                    dtTable.Columns.Add(dtTable.Columns.Contains(cell.ToString()) ? cell.ToString() + j : cell.ToString());
                 }
 
                 for (int i = (sheet.FirstRowNum + 1); i <= sheet.LastRowNum; i++)
@@ -331,9 +334,6 @@ namespace VelmeDor
             String fileDir = System.IO.Path.GetDirectoryName(xlsfile);
             string tempname = outputDirectory + "\\temp.xls" + fileName;
 
-            // Copy input file before delete in case it is the same file and needs to be used
-            SoltazoFileRW.SoltazoFileDelete(txtfile, true);
-
             if (!System.IO.File.Exists(xlsfile))
             {
                 rv = 3; return rv;
@@ -343,23 +343,26 @@ namespace VelmeDor
             SoltazoFileRW.SoltazoFileDelete(tempname,false);
             SoltazoFileRW.SoltazoFileCopy(xlsfile, tempname, true);
 
+            // Copy input file before delete in case it is the same file and needs to be used
+            SoltazoFileRW.SoltazoFileDelete(txtfile, true);
+
             // Create the output directory if it does not exist
             if (!System.IO.Directory.Exists(outputDirectory))
                 System.IO.Directory.CreateDirectory(outputDirectory);
 
             Excel.Application excelApp = new Excel.Application();
             Excel.Workbook blankWkb;
-            Excel.Workbook curWkb;
+            Excel.Workbook curWkb = null;
 
             excelApp.Visible = false;
 
             blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
-            curWkb = excelApp.Workbooks.Open(tempname, 0, false, 5,
-                     "", "", false, Excel.XlPlatform.xlWindows, "",
-                     true, false, 0, true, false, false);
 
             try
             {
+                curWkb = excelApp.Workbooks.Open(tempname, 0, false, 5,
+                         "", "", false, Excel.XlPlatform.xlWindows, "",
+                         true, false, 0, true, false, false);
                 excelApp.AlertBeforeOverwriting = false;
                 curWkb.SaveAs(txtfile, Excel.XlFileFormat.xlTextWindows,
                     Type.Missing, Type.Missing, false, false,
@@ -374,7 +377,8 @@ namespace VelmeDor
             {
                 SoltazoFileRW.SoltazoMessageBox("Error", "Could not convert file:" + txtfile + " To Closing.. Save settings in Excel and try again.", 1);
                 SoltazoFileRW.SoltazoWriteToStream(Constants.IdeaListLogFile, "Error: " + e.Message, true);
-                curWkb.Close(true, tempname, Type.Missing);
+                if (curWkb != null)
+                    curWkb.Close(true, tempname, Type.Missing);
                 excelApp.Quit();
                 rv = -1;  return rv;
             }
@@ -409,11 +413,12 @@ namespace VelmeDor
                 excelApp.Visible = false;
                 blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
 
-                Excel.Workbook curWkbtxt = excelApp.Workbooks.Open(txtfile, 0, true, 1, "", "", true, Excel.XlPlatform.xlWindows, "", true, false, 0, false, false, false);
+                Excel.Workbook curWkbtxt = null;
                 excelApp.AlertBeforeOverwriting = false;
 
                 try
                 {
+                    curWkbtxt = excelApp.Workbooks.Open(txtfile, 0, true, 1, "", "", true, Excel.XlPlatform.xlWindows, "", true, false, 0, false, false, false);
                     curWkbtxt.SaveAs(xlsfile, Excel.XlFileFormat.xlWorkbookNormal,
                     Type.Missing, Type.Missing, false, false,
                     Excel.XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
@@ -425,7 +430,8 @@ namespace VelmeDor
                 }
                 catch (Exception e)
                 {
-                    curWkbtxt.Close(false, txtfile, Type.Missing);
+                    if (curWkbtxt != null)
+                        curWkbtxt.Close(false, txtfile, Type.Missing);
 
                     excelApp.Quit();
 
@@ -434,7 +440,7 @@ namespace VelmeDor
 
                     if (rv == DialogResult.Retry)
                     {
-                        convertTexttoXLS(txtfile, xlsfile);
+                        return convertTexttoXLS(txtfile, xlsfile);
                     }
                     else if (rv == DialogResult.Cancel)
                         return (2);
@@ -458,9 +464,6 @@ namespace VelmeDor
             String fileDir = System.IO.Path.GetDirectoryName(xlsfile);
             string tempname = outputDirectory + "\\temp.xls" + fileName;
 
-            // Copy input file before delete in case it is the same file and needs to be used
-            SoltazoFileRW.SoltazoFileDelete(txtfile, true);
-
             if (!System.IO.File.Exists(xlsfile))
             {
                 rv = 3; return rv;
@@ -470,23 +473,26 @@ namespace VelmeDor
             SoltazoFileRW.SoltazoFileDelete(tempname, false);
             SoltazoFileRW.SoltazoFileCopy(xlsfile, tempname, true);
 
+            // Copy input file before delete in case it is the same file and needs to be used
+            SoltazoFileRW.SoltazoFileDelete(txtfile, true);
+
             // Create the output directory if it does not exist
             if (!System.IO.Directory.Exists(outputDirectory))
                 System.IO.Directory.CreateDirectory(outputDirectory);
 
             Excel.Application excelApp = new Excel.Application();
             Excel.Workbook blankWkb;
-            Excel.Workbook curWkb;
+            Excel.Workbook curWkb = null;
 
             excelApp.Visible = false;
 
             blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
-            curWkb = excelApp.Workbooks.Open(tempname, 0, false, 5,
-                     "", "", false, Excel.XlPlatform.xlWindows, "",
-                     true, false, 0, true, false, false);
 
             try
             {
+                curWkb = excelApp.Workbooks.Open(tempname, 0, false, 5,
+                         "", "", false, Excel.XlPlatform.xlWindows, "",
+                         true, false, 0, true, false, false);
                 excelApp.AlertBeforeOverwriting = false;
                 curWkb.SaveAs(txtfile, Excel.XlFileFormat.xlCSVWindows,
                     Type.Missing, Type.Missing, false, false,
@@ -501,7 +507,8 @@ namespace VelmeDor
             {
                 SoltazoFileRW.SoltazoMessageBox("Error", "Could not convert file:" + txtfile + " To Closing.. Save settings in Excel and try again.", 1);
                 SoltazoFileRW.SoltazoWriteToStream(Constants.IdeaListLogFile, "Error: " + e.Message, true);
-                curWkb.Close(true, tempname, Type.Missing);
+                if (curWkb != null)
+                    curWkb.Close(true, tempname, Type.Missing);
                 excelApp.Quit();
                 rv = -1; return rv;
             }
