@@ -65,10 +65,10 @@ namespace BackEnd.Tests
             DataTable specific = salesforce.getspecificdata(new[] { "Id", "Name" }, "Account", "Name = 'Read " + mark + "'", false);
             Assert.Equal(new object[] { first, "Read " + mark }, specific.Rows.Cast<DataRow>().Single().ItemArray);
             DataTable more = salesforce.getdata("SELECT Id, Name FROM Account WHERE Name = 'Read " + mark + " too'", false);
-            Assert.Equal(new[] { first, second }, Column(more, "Id"));
+            Assert.Equal(new object[] { second, "Read " + mark + " too" }, more.Rows.Cast<DataRow>().Single().ItemArray);
 
             Assert.Contains(second, Column(salesforce.getalldata("Account", "", false), "Id"));
-            DataTable all = salesforce.getalldata("Account", "name = 'read " + mark + "' and AccountNumber = 'Read " + mark + "-no'", false);
+            DataTable all = salesforce.getalldata("Account", "WHERE name = 'read " + mark + "' and AccountNumber = 'Read " + mark + "-no'", false);
             Assert.Equal(new object[] { first, "Read " + mark, "Read " + mark + "-no", "", "" }, all.Rows.Cast<DataRow>().Single().ItemArray);
 
             Assert.Equal(second, salesforce.deleterecord("Account", new[] { second }, ""));
@@ -78,6 +78,14 @@ namespace BackEnd.Tests
 
             DataTable retrieved = salesforce.retrievedata(new[] { "Name", "AccountNumber" }, "Account", new[] { first });
             Assert.Equal(new object[] { "Read " + mark, "Read " + mark + "-no" }, retrieved.Rows.Cast<DataRow>().Single().ItemArray);
+        }
+
+        [Fact]
+        public void ReadsEveryBatch()
+        {
+            for (int i = 0; i < 501; i++)
+                salesforce.createrecord(new[,] { { "Name", "Many " + mark } }, "Account");
+            Assert.Equal(501, salesforce.getspecificdata(new[] { "Id" }, "Account", "Name = 'Many " + mark + "'", false).Rows.Count);
         }
 
         [Fact]
@@ -91,8 +99,8 @@ namespace BackEnd.Tests
         {
             string id = Create("Write " + mark);
             Assert.Equal(id, salesforce.updaterecord(new[,] { { "Phone", "111" } }, id, "Account", ""));
-            Assert.Equal(id, salesforce.updaterecord(new[,] { { "Website", "example.test" } }, "", "Account", "Name = 'Write " + mark + "'"));
-            DataTable read = salesforce.getspecificdata(new[] { "Phone", "Website" }, "Account", "Id = '" + id + "'", false);
+            Assert.Equal(id, salesforce.updaterecord(new[,] { { "Website", "example.test" } }, "", "Account", "Where Name = 'Write " + mark + "'"));
+            DataTable read = salesforce.getspecificdata(new[] { "Phone", "Website" }, "Account", "where Id = '" + id + "'", false);
             Assert.Equal(new object[] { "111", "example.test" }, read.Rows[0].ItemArray);
 
             string upserted = salesforce.upsertrecord("Account", "AccountNumber", new[,] { { "AccountNumber", "U-" + mark }, { "Name", "Upsert " + mark } });

@@ -2,7 +2,7 @@
 // salesforce.com can't be reached here. In-process, with only the types and members that
 // salesforce.cs uses. It keeps one org in memory for the process, whose name, users and object
 // types it reads from org.txt beside it, and answers SOQL queries and SOSL searches in the forms
-// that salesforce.cs builds.
+// that salesforce.cs builds. A query answers in batches of BatchSize records; queryMore gives the next.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +23,7 @@ namespace SForce.WSDL_CUST
 
     public class sObject { public string type; public string Id; public XmlElement[] Any; }
 
-    public class QueryResult { public int size; public sObject[] records; }
+    public class QueryResult { public int size; public sObject[] records; public bool done; public string queryLocator; }
 
     public class DescribeGlobalSObjectResult { public string name; }
 
@@ -90,6 +90,8 @@ namespace SForce.WSDL_CUST
         static readonly Dictionary<string, string[]> types = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         static readonly List<Record> records = new List<Record>();
         static int lastId;
+        const int BatchSize = 500;
+        static readonly Dictionary<string, sObject[]> cursors = new Dictionary<string, sObject[]>();
 
         public int Timeout;
         public string Url;
@@ -212,8 +214,19 @@ namespace SForce.WSDL_CUST
                 found = found.Where(r => Value(r, field).Equals(value, NoCase));
                 terms = term.Groups[3].Success ? term.Groups[3].Value : null;
             }
-            sObject[] result = found.Select(r => ToSObject(r, fields)).ToArray();
-            return new QueryResult { size = result.Length, records = result };
+            return Batch(found.Select(r => ToSObject(r, fields)).ToArray(), 0);
+        }
+
+        // The batch of the result that starts at start; its locator names the rest, if any.
+        static QueryResult Batch(sObject[] result, int start)
+        {
+            QueryResult batch = new QueryResult { size = result.Length, records = result.Skip(start).Take(BatchSize).ToArray(), done = start + BatchSize >= result.Length };
+            if (!batch.done)
+            {
+                batch.queryLocator = Guid.NewGuid().ToString("N") + "-" + (start + BatchSize);
+                cursors[batch.queryLocator] = result;
+            }
+            return batch;
         }
 
         public LoginResult login(string username, string password)
@@ -241,6 +254,15 @@ namespace SForce.WSDL_CUST
         public QueryResult queryAll(string queryString)
         {
             return Query(queryString, true);
+        }
+
+        public QueryResult queryMore(string queryLocator)
+        {
+            sObject[] result;
+            if (queryLocator == null || !cursors.TryGetValue(queryLocator, out result))
+                throw Fault("INVALID_QUERY_LOCATOR", "no query " + queryLocator);
+            cursors.Remove(queryLocator);
+            return Batch(result, int.Parse(queryLocator.Substring(queryLocator.IndexOf('-') + 1)));
         }
 
         public DescribeGlobalResult describeGlobal()

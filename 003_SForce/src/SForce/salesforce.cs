@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Data;
+using System.Text.RegularExpressions;
 using SForce.WSDL_CUST;
 using System.Xml;
 using System.Web.Services;
@@ -126,6 +127,7 @@ namespace SForce
                 {
                     return false;
                 }
+                loggedIn = false;
                 binding = new SforceService();
                 binding.Timeout = 60000;
                 loginResult = binding.login(un, pw);
@@ -235,6 +237,10 @@ namespace SForce
                     if (!login())
                         return null;
                 }
+                if (dtresult != null) dtresult.Dispose();
+                dtresult = new DataTable();
+                foreach (string field in Regex.Match(query, @"^\s*select\s+(.+?)\s+from\s", RegexOptions.IgnoreCase | RegexOptions.Singleline).Groups[1].Value.Split(','))
+                    dtresult.Columns.Add(field.Trim());
                 QueryResult qr = null;
                 if (isdelete)
                 {
@@ -246,15 +252,22 @@ namespace SForce
                 }
                 if (qr.size > 0)
                 {
-                    for (int n = 0; n < qr.records.Length; n++)
+                    bool done = false;
+                    while (!done)
                     {
-                        DataRow newrow = dtresult.NewRow();
-                        sObject namerecord = qr.records[n];
-                        for (int i = 0; i < dtresult.Columns.Count; i++)
+                        for (int n = 0; n < qr.records.Length; n++)
                         {
-                            newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName.ToString(), namerecord.Any);
+                            DataRow newrow = dtresult.NewRow();
+                            sObject namerecord = qr.records[n];
+                            for (int i = 0; i < dtresult.Columns.Count; i++)
+                            {
+                                newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName.ToString(), namerecord.Any);
+                            }
+                            dtresult.Rows.Add(newrow);
                         }
-                        dtresult.Rows.Add(newrow);
+                        done = qr.done;
+                        if (!done)
+                            qr = binding.queryMore(qr.queryLocator);
                     }
                 }
                 return dtresult;
@@ -285,7 +298,7 @@ namespace SForce
                     if (!login())
                         return null;
                 }
-                if (condition.ToLower().Contains("where")) condition.ToLower().Replace("where", "");
+                condition = Regex.Replace(condition, @"^\s*where\b", "", RegexOptions.IgnoreCase);
                 string qstr = "SELECT " + getallfields(entity, false) + " From " + entity;
                 qstr += (condition != "") ? " WHERE " + condition : "";
                 return getdata(qstr, deleteditems);
@@ -331,7 +344,7 @@ namespace SForce
                     DataColumn dc = new DataColumn(field);
                     dtresult.Columns.Add(dc);
                 }
-                if (condition.ToLower().Contains("where")) condition.ToLower().Replace("where", "");
+                condition = Regex.Replace(condition, @"^\s*where\b", "", RegexOptions.IgnoreCase);
                 string qstr = "SELECT " + dt_fields + " From " + entity;
                 qstr += (condition != "") ? " WHERE " + condition : "";
                 return getdata(qstr, deleteditems);
@@ -621,7 +634,7 @@ namespace SForce
                 else if (condition != "")
                 {
                     name = getallfields(entity, true);
-                    if (condition.ToLower().Contains("where")) condition.ToLower().Replace("where", "");
+                    condition = Regex.Replace(condition, @"^\s*where\b", "", RegexOptions.IgnoreCase);
                     dt = getspecificdata(new string[] { name }, entity, condition, false);
                     if (dt != null)
                         updateRecords = new sObject[dt.Rows.Count];
