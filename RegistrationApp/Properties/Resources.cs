@@ -7,8 +7,8 @@ using System.Resources;
 namespace RegistrationApp.Properties {
 	[DebuggerNonUserCode]
 	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
-	internal class Resources2 {
-		internal Resources2() {
+	internal class Resources {
+		internal Resources() {
 		}
 
 		private static ResourceManager resourceMan;
@@ -20,7 +20,7 @@ namespace RegistrationApp.Properties {
 			get {
 				ResourceManager result;
 				if (resourceMan == null) {
-					resourceMan = new ResourceManager(StringDecoder.Decode(""), typeof(Resources2).Assembly);
+					resourceMan = new ResourceManager(StringDecoder.Decode(""), typeof(Resources).Assembly);
 					result = resourceMan;
 				} else {
 					result = resourceMan;
