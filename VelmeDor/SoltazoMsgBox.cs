@@ -124,18 +124,18 @@ namespace VelmeDor
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Dorlefen";
             this.TopMost = true;
-            this.Load += new System.EventHandler(this.MsgBoxRC_Load);
+            this.Load += new System.EventHandler(this.MessageBox_Load);
             this.ResumeLayout(false);
 
         }
         #endregion
 
-        private void MsgBoxRC_Load(object sender, System.EventArgs e)
+        private void MessageBox_Load(object sender, System.EventArgs e)
         {
             int width = 0;
-            int dX = 0;
+            int msgWidth = 0;
             int btnLeft = 0;
-            int halfbtn ;
+            int helpLeft ;
             int x = 20;
             int y = 130;
         
@@ -183,21 +183,19 @@ namespace VelmeDor
                 SoltazoFileRW._iconToDisplay = 0;
             }
             this.Width = width;
-            dX = width - 40;
-            txtMsg.Width = dX;
+            msgWidth = width - 40;
+            txtMsg.Width = msgWidth;
             txtMsg.Left = x;
             this.Height = y;
-            txtMsg.Width = dX;
-            txtMsg.Left = x;
 
             
             if(showHelp)
             {
                 btnHelp.Visible = true;
                 btnLeft = (width/2)-85;
-                halfbtn = btnLeft + 96;
+                helpLeft = btnLeft + 96;
                 btnReturn.Left = btnLeft;
-                btnHelp.Left = halfbtn;
+                btnHelp.Left = helpLeft;
             }
             else
             {

@@ -15,20 +15,14 @@ namespace VelmeDor
   private System.Windows.Forms.PictureBox IconPB;
   public  static string messageToShow;
 
-  private const int SoltazoError = 1;
-  private const int SoltazoWarning = 2;
-  private const int SoltazoInformation = 3;
-  private const int SoltazoQuestion = 4;
-  private const int SoltazoExclamation = 5;
-
   private const int MIN_MESSAGE_LENGTH = 100;
   private const int LARGE_WIDTH = 500;
   private const int SMALL_WIDTH = 300;
-  private const int ADDED_OSMCLEFT_MARGIN = 40;
-  private const int SoltazoMSG_WIDTH_DELTA = 40;
+  private const int ADDED_MSG_LEFT_MARGIN = 40;
+  private const int MSG_WIDTH_DELTA = 40;
   private const int TWO = 2;
   private const int BUTTON_WIDTH = 85;
-  private const int BUTTON_OFFEST = 96;
+  private const int BUTTON_OFFSET = 96;
 
   private System.ComponentModel.Container components = null;
 
@@ -115,12 +109,12 @@ namespace VelmeDor
 
   private void SoltazoMsg_Load(object sender, System.EventArgs e)
   {
-   int SoltazoOKLeft;
-   int SoltazoMSGWidth;
-   int SoltazoMSGLeft;
-   int SoltazoCLeft;
-   int SoltazoCLeftMargin = 20;
-   int SoltazoCenter;
+   int formWidth;
+   int msgWidth;
+   int cancelLeft;
+   int okLeft;
+   int msgLeft = 20;
+   int center;
 
    IconPB.Visible = false;
 
@@ -135,27 +129,27 @@ namespace VelmeDor
     {
      break;
     }
-    case SoltazoError:
+    case Constants.ERROR_ICON:
     {
      this.IconPB.Image = SystemIcons.Error.ToBitmap();
      break;
     }
-    case SoltazoWarning:
+    case Constants.WARNING_ICON:
     {
      this.IconPB.Image = SystemIcons.Warning.ToBitmap();
      break;
     }
-    case SoltazoQuestion:
+    case Constants.QUESTION_ICON:
     {
      this.IconPB.Image = SystemIcons.Question.ToBitmap();
      break;
     }
-    case SoltazoExclamation:
+    case Constants.EXCLAMATION_ICON:
     {
      this.IconPB.Image = SystemIcons.Exclamation.ToBitmap();
      break;
     }
-    case SoltazoInformation:
+    case Constants.INFO_ICON:
     {
      this.IconPB.Image = SystemIcons.Information.ToBitmap();
      break;
@@ -168,30 +162,30 @@ namespace VelmeDor
 
    if (messageToShow.Length >= MIN_MESSAGE_LENGTH)
    {
-    SoltazoOKLeft = LARGE_WIDTH;
+    formWidth = LARGE_WIDTH;
    }
    else
    {
-    SoltazoOKLeft = SMALL_WIDTH;
+    formWidth = SMALL_WIDTH;
    }
 
    if (SoltazoFileRW._iconToDisplay > 0)
    {
     int iconWidth = 60;
-    SoltazoOKLeft += iconWidth;
-    SoltazoCLeftMargin += ADDED_OSMCLEFT_MARGIN;
+    formWidth += iconWidth;
+    msgLeft += ADDED_MSG_LEFT_MARGIN;
     SoltazoFileRW._iconToDisplay = 0;
    }
 
-   this.Width = SoltazoOKLeft;
-   SoltazoMSGWidth = SoltazoOKLeft - SoltazoMSG_WIDTH_DELTA;
-   SoltazoMsg.Width = SoltazoMSGWidth;
-   SoltazoMsg.Left = SoltazoCLeftMargin;
-   SoltazoCenter = SoltazoOKLeft / TWO;
-   SoltazoCLeft = SoltazoCenter - BUTTON_WIDTH;
-   SoltazoMSGLeft = SoltazoCLeft + BUTTON_OFFEST;
-   SoltazoMsgOK.Left = SoltazoCLeft;
-   SoltazoMsgCancel.Left = SoltazoMSGLeft;
+   this.Width = formWidth;
+   msgWidth = formWidth - MSG_WIDTH_DELTA;
+   SoltazoMsg.Width = msgWidth;
+   SoltazoMsg.Left = msgLeft;
+   center = formWidth / TWO;
+   okLeft = center - BUTTON_WIDTH;
+   cancelLeft = okLeft + BUTTON_OFFSET;
+   SoltazoMsgOK.Left = okLeft;
+   SoltazoMsgCancel.Left = cancelLeft;
    SoltazoMsg.Text = messageToShow;
   }
 

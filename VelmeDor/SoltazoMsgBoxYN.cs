@@ -131,9 +131,9 @@ namespace VelmeDor
 		private void MessageBox2_Load(object sender, System.EventArgs e)
 		{
 			int width=0;
-			int dX = 0;
+			int msgWidth = 0;
 			int btnLeft = 0;
-			int btnHLeft = 0;
+			int noLeft = 0;
 			int x = 20; //textbox left
 			if (messageToShow.Length <100)
 			{
@@ -173,13 +173,13 @@ namespace VelmeDor
 				SoltazoFileRW._iconToDisplay = 0;
 			}
 			this.Width = width;
-			dX = width - 40;
-			txtMsg.Width = dX;
+			msgWidth = width - 40;
+			txtMsg.Width = msgWidth;
 			txtMsg.Left =x;
 			btnLeft = (width/2)-85;
-			btnHLeft = btnLeft + 96;
+			noLeft = btnLeft + 96;
 			CmdYes.Left = btnLeft;
-			CmdNo.Left = btnHLeft;
+			CmdNo.Left = noLeft;
 			txtMsg.Text = messageToShow;
 		}
 
