@@ -18,7 +18,6 @@ namespace VelmeDor
 		{
 			StreamWriter sw;
 			DialogResult dr;
-			int _returnVal;
 				try
 				{
 					if(append)
@@ -45,18 +44,15 @@ namespace VelmeDor
 					}
 					else if (dr == DialogResult.Cancel)
 					{
-						_returnVal =  Constants.ACTIONCANCEL;
-						return _returnVal;
+						return Constants.ACTIONCANCEL;
 					}
 				}
-			_returnVal =  Constants.ACTIONSUCCESS;
-			return _returnVal;
+			return Constants.ACTIONSUCCESS;
 		}
 		public static int SoltazoWriteToStream(string path, string msg, bool append, bool isLog)
 		{
 			StreamWriter sw;
 			DialogResult dr;
-			int _returnVal;
 				try
 				{
 					if(append)
@@ -85,8 +81,7 @@ namespace VelmeDor
 						}
 						else if (dr == DialogResult.Cancel)
 						{
-							_returnVal =  Constants.ACTIONCANCEL;
-							return _returnVal;
+							return Constants.ACTIONCANCEL;
 						}
 					}
 					else
@@ -94,13 +89,11 @@ namespace VelmeDor
 						return Constants.ACTIONFAILED;
 					}
 				}
-			_returnVal =  Constants.ACTIONSUCCESS;
-			return _returnVal;
+			return Constants.ACTIONSUCCESS;
 		}
 		public static int SoltazoFileDelete(string path)
 		{
 			DialogResult dr;
-			int _returnVal;
 			if (File.Exists(path)) 
 			{
 				try
@@ -116,23 +109,19 @@ namespace VelmeDor
 					}
 					else if (dr == DialogResult.Cancel)
 					{
-						_returnVal = Constants.ACTIONCANCEL;
-						return _returnVal;
+						return Constants.ACTIONCANCEL;
 					}
 				}
-				_returnVal = Constants.ACTIONSUCCESS;
-				return _returnVal;
+				return Constants.ACTIONSUCCESS;
 			}
 			else
 			{
-				_returnVal = Constants.FILENOTFOUND;
-				return _returnVal;
+				return Constants.FILENOTFOUND;
 			}
 		}
 		public static int SoltazoFileDelete(string path, bool isLog)
 		{
 			DialogResult dr;
-			int _returnVal;
 			if (File.Exists(path)) 
 			{
 				try
@@ -150,29 +139,24 @@ namespace VelmeDor
 						}
 						else if (dr == DialogResult.Cancel)
 						{
-							_returnVal = Constants.ACTIONCANCEL;
-							return _returnVal;
+							return Constants.ACTIONCANCEL;
 						}
 					}
 					else
 					{
-						_returnVal = Constants.ACTIONFAILED;
-						return _returnVal;
+						return Constants.ACTIONFAILED;
 					}
 				}
-				_returnVal = Constants.ACTIONSUCCESS;
-				return _returnVal;
+				return Constants.ACTIONSUCCESS;
 			}
 			else
 			{
-				_returnVal = Constants.FILENOTFOUND;
-				return _returnVal;
+				return Constants.FILENOTFOUND;
 			}
 		}
 		public static int SoltazoFileCopy(string path, string path2, bool overwrite)
 		{
 			DialogResult dr;
-			int _returnVal;
 			if(File.Exists(path))
 			{
 				if(overwrite)
@@ -197,17 +181,14 @@ namespace VelmeDor
 					}
 					else if (dr == DialogResult.Cancel)
 					{
-						_returnVal =  Constants.ACTIONCANCEL;
-						return _returnVal;
+						return Constants.ACTIONCANCEL;
 					}
 				}
-				_returnVal = Constants.ACTIONSUCCESS;
-				return _returnVal;
+				return Constants.ACTIONSUCCESS;
 			}
 			else
 			{
-				_returnVal = Constants.FILENOTFOUND;
-				return _returnVal;
+				return Constants.FILENOTFOUND;
 			}
 		}
 		public static DialogResult SoltazoMessageBox(string strMsg, string strTitle, int msgType)
@@ -255,8 +236,7 @@ namespace VelmeDor
 		public static DialogResult SoltazoMessageBox(string strMsg, string strTitle, int msgType, int topic, string helpLink, int bmpType)
 		{
 			_iconToDisplay = bmpType;
-			DialogResult _tpResult = SoltazoMessageBox(strMsg, strTitle, msgType, topic, helpLink);
-			return _tpResult;
+			return SoltazoMessageBox(strMsg, strTitle, msgType, topic, helpLink);
 		}
 		public static DialogResult SoltazoMessageBox(string strMsg, string strTitle, int msgType, int topic, string helpLink)
 		{
