@@ -328,15 +328,13 @@ namespace VelmeDor
         // the output file will replace the one selected
         public static int convertXLStoText(String xlsfile, String txtfile)
         {
-            int rv;
             string outputDirectory = System.IO.Path.GetDirectoryName(txtfile);
             String fileName = System.IO.Path.GetFileName(xlsfile);                //gets the file name!
-            String fileDir = System.IO.Path.GetDirectoryName(xlsfile);
             string tempname = outputDirectory + "\\temp.xls" + fileName;
 
             if (!System.IO.File.Exists(xlsfile))
             {
-                rv = 3; return rv;
+                return Constants.FILENOTFOUND;
             }
 
             // input.. copy the input in case the same file name is used..
@@ -351,12 +349,11 @@ namespace VelmeDor
                 System.IO.Directory.CreateDirectory(outputDirectory);
 
             Excel.Application excelApp = new Excel.Application();
-            Excel.Workbook blankWkb;
             Excel.Workbook curWkb = null;
 
             excelApp.Visible = false;
 
-            blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
+            excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
 
             try
             {
@@ -380,14 +377,12 @@ namespace VelmeDor
                 if (curWkb != null)
                     curWkb.Close(true, tempname, Type.Missing);
                 excelApp.Quit();
-                rv = -1;  return rv;
+                return Constants.ACTIONFAILED;
             }
 
             SoltazoFileRW.SoltazoFileDelete(tempname,false);
 
-            rv = 1;
-
-            return rv;
+            return Constants.ACTIONSUCCESS;
         }  //convertXLStoText
 
         //
@@ -400,18 +395,17 @@ namespace VelmeDor
 
             if (!System.IO.File.Exists(txtfile))
             {
-                return (3);
+                return Constants.FILENOTFOUND;
             }
 
             flag = SoltazoFileRW.SoltazoFileDelete(xlsfile, true);
 
-            if ((flag != 2) &&
-                (flag != -1))
+            if ((flag != Constants.ACTIONCANCEL) &&
+                (flag != Constants.ACTIONFAILED))
             {
                 Excel.Application excelApp = new Excel.Application();
-                Excel.Workbook blankWkb;
                 excelApp.Visible = false;
-                blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
+                excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
 
                 Excel.Workbook curWkbtxt = null;
                 excelApp.AlertBeforeOverwriting = false;
@@ -443,13 +437,13 @@ namespace VelmeDor
                         return convertTexttoXLS(txtfile, xlsfile);
                     }
                     else if (rv == DialogResult.Cancel)
-                        return (2);
+                        return Constants.ACTIONCANCEL;
                 }
             }
             else
-                return (2);
+                return Constants.ACTIONCANCEL;
 
-            return 1;
+            return Constants.ACTIONSUCCESS;
         }  //convertTexttoXLS
 
         //
@@ -458,15 +452,13 @@ namespace VelmeDor
         // 
         public static int convertXLStoCSV(String xlsfile, String txtfile)
         {
-            int rv;
             string outputDirectory = System.IO.Path.GetDirectoryName(txtfile);
             String fileName = System.IO.Path.GetFileName(xlsfile);                //gets the file name!
-            String fileDir = System.IO.Path.GetDirectoryName(xlsfile);
             string tempname = outputDirectory + "\\temp.xls" + fileName;
 
             if (!System.IO.File.Exists(xlsfile))
             {
-                rv = 3; return rv;
+                return Constants.FILENOTFOUND;
             }
 
             // input.. copy the input in case the same file name is used..
@@ -481,12 +473,11 @@ namespace VelmeDor
                 System.IO.Directory.CreateDirectory(outputDirectory);
 
             Excel.Application excelApp = new Excel.Application();
-            Excel.Workbook blankWkb;
             Excel.Workbook curWkb = null;
 
             excelApp.Visible = false;
 
-            blankWkb = excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
+            excelApp.Workbooks.Add(Excel.XlWBATemplate.xlWBATWorksheet);
 
             try
             {
@@ -510,14 +501,12 @@ namespace VelmeDor
                 if (curWkb != null)
                     curWkb.Close(true, tempname, Type.Missing);
                 excelApp.Quit();
-                rv = -1; return rv;
+                return Constants.ACTIONFAILED;
             }
 
             SoltazoFileRW.SoltazoFileDelete(tempname, false);
 
-            rv = 1;
-
-            return rv;
+            return Constants.ACTIONSUCCESS;
         }  //convertXLStoCSV
 
     }  // OsmxlsIF

@@ -76,7 +76,6 @@ namespace VelmeDor
         public static string readNextLine(StreamReader filehndl)
         {
             string line = filehndl.ReadLine();
-            string records;
 
             if (line == null)
                 return null;
@@ -313,8 +312,7 @@ namespace VelmeDor
                 MessageBox.Show("" + logrecords);
             }
 
-            records = logrecords.ToString();
-            return records;
+            return logrecords.ToString();
 
         }
 
@@ -601,13 +599,13 @@ namespace VelmeDor
                 }
                 else
                 {
-                    return 3;
+                    return Constants.FILENOTFOUND;
                 }
 
                 if (File.Exists(textfiletowrite))
                 {
                     ch = SoltazoFileRW.SoltazoFileDelete(textfiletowrite, false);
-                    if (ch != 1)
+                    if (ch != Constants.ACTIONSUCCESS)
                     {
                         SoltazoFileRW.SoltazoFileDelete(textfiletowrite, false);
                     }
@@ -631,11 +629,11 @@ namespace VelmeDor
                     textsr.Close();
                 }
                 SoltazoFileRW.SoltazoFileDelete(filetoread, false);
-                return 1;
+                return Constants.ACTIONSUCCESS;
             }
             catch (Exception)
             {
-                return -1;
+                return Constants.ACTIONFAILED;
             }
 
         }
@@ -668,13 +666,13 @@ namespace VelmeDor
                 }
                 else
                 {
-                    return 3;
+                    return Constants.FILENOTFOUND;
                 }
 
                 if (File.Exists(textfiletowrite))
                 {
                     ch = SoltazoFileRW.SoltazoFileDelete(textfiletowrite, false);
-                    if (ch != 1)
+                    if (ch != Constants.ACTIONSUCCESS)
                     {
                         SoltazoFileRW.SoltazoFileDelete(textfiletowrite, false);
                     }
@@ -708,7 +706,7 @@ namespace VelmeDor
                     msgstr.Append("\n");
                     SoltazoFileRW.SoltazoWriteToStream(msgfile, msgstr.ToString(), true);
                 }
-                return 1;
+                return Constants.ACTIONSUCCESS;
             }
             catch (Exception ex)
             {
@@ -717,7 +715,7 @@ namespace VelmeDor
                     SoltazoFileRW.SoltazoWriteToStream(msgfile, msgstr.ToString(), true,true);
                 else
                     SoltazoFileRW.SoltazoWriteToStream(Constants.fileIFLog, msgstr.ToString(), true);
-                return -1;
+                return Constants.ACTIONFAILED;
             }
 
         }
