@@ -144,11 +144,11 @@ namespace SForce
             catch (System.Web.Services.Protocols.SoapException ex)
             {
                 invalidunORpw = true;
-                if (ex.Message.ToString().Contains(':'))
+                if (ex.Message.Contains(':'))
                 {
-                    error = ex.Message.ToString().Substring(ex.Message.ToString().IndexOf(':') + 1);
+                    error = ex.Message.Substring(ex.Message.IndexOf(':') + 1);
                 }
-                else error = ex.Message.ToString();
+                else error = ex.Message;
                 HandleException(ex, "login");
                 return false;
             }
@@ -261,7 +261,7 @@ namespace SForce
                             sObject namerecord = qr.records[n];
                             for (int i = 0; i < dtresult.Columns.Count; i++)
                             {
-                                newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName.ToString(), namerecord.Any);
+                                newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName, namerecord.Any);
                             }
                             dtresult.Rows.Add(newrow);
                         }
@@ -420,8 +420,6 @@ namespace SForce
                      DescribeSObjectResult description = describeSObjectResults[i];
 
                     Field[] fieldsFound = description.fields;
-                    string name = description.name;
-                    bool activateable = description.activateable;
                     if (fieldsFound != null)
                     {
                         for (int j = 0; j < fieldsFound.Length; j++)
@@ -435,21 +433,12 @@ namespace SForce
                             {
                                 fields = fieldsFound[j].name;
                             }
-                            int byteLength = fd.byteLength;
-                            int digits = fd.digits;
-                            string label = fd.label;
-                            int length = fd.length;
                             string fieldName = fd.name;
-                            PicklistEntry[] picklistValues = fd.picklistValues;
-                            int precision = fd.precision;
-                            string[] referenceTo = fd.referenceTo;
-                            int scale = fd.scale;
                             fieldType type = fd.type;
                             if (onlyId)
                             {
                                 if (type == fieldType.id) return fieldName;
                             }
-                            bool createable = fd.createable;
 
                             DataColumn dc = new DataColumn(fieldName);
                             dtresult.Columns.Add(dc);
@@ -524,7 +513,7 @@ namespace SForce
                         DataRow newrow = dtresult.NewRow();
                         for (int i = 0; i < dtresult.Columns.Count; i++)
                         {
-                            newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName.ToString(), sobj.Any);
+                            newrow[i] = getFieldValue(dtresult.Columns[i].ColumnName, sobj.Any);
                         }
                         dtresult.Rows.Add(newrow);
                     }
@@ -558,12 +547,11 @@ namespace SForce
                 for (int i = 0; i < newRecords.Length; i++)
                 {
                     sObject newRecord = new sObject();
-                    int j = 0;
                     int size = fields.Length / fields.Rank;
                     XmlElement[] nameNodes = new XmlElement[size];
                     for (int k = 0; k < size; k++)
                     {
-                        nameNodes[j++] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
+                        nameNodes[k] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
                     }
                     newRecord.Any = nameNodes;
                     newRecord.type = objectname;
@@ -647,12 +635,11 @@ namespace SForce
                 for (int i = 0; i < updateRecords.Length; i++)
                 {
                     sObject updateRecord = new sObject();
-                    int j = 0;
                     int size = fields.Length / fields.Rank;
                     XmlElement[] nameNodes = new XmlElement[size];
                     for (int k = 0; k < size; k++)
                     {
-                        nameNodes[j++] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
+                        nameNodes[k] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
                     }
                     updateRecord.type = entity;
                     updateRecord.Any = nameNodes;
@@ -799,12 +786,11 @@ namespace SForce
                 for (int i = 0; i < upsertRecords.Length; i++)
                 {
                     sObject upsertRecord = new sObject();
-                    int j = 0;
                     int size = fields.Length / fields.Rank;
                     XmlElement[] nameNodes = new XmlElement[size];
                     for (int k = 0; k < size; k++)
                     {
-                        nameNodes[j++] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
+                        nameNodes[k] = GetNewXmlElement(fields[k, 0].ToString(), fields[k, 1].ToString());
                     }
                     upsertRecord.Any = nameNodes;
                     upsertRecord.type = objectname;

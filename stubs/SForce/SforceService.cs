@@ -31,20 +31,9 @@ namespace SForce.WSDL_CUST
 
     public enum fieldType { @string, id }
 
-    public class PicklistEntry { }
+    public class Field { public string name; public fieldType type; }
 
-    public class Field
-    {
-        public string name;
-        public string label;
-        public fieldType type;
-        public int byteLength, digits, length, precision, scale;
-        public PicklistEntry[] picklistValues;
-        public string[] referenceTo;
-        public bool createable = true;
-    }
-
-    public class DescribeSObjectResult { public string name; public bool activateable; public Field[] fields; }
+    public class DescribeSObjectResult { public Field[] fields; }
 
     public class Error { public string message; }
 
@@ -274,8 +263,7 @@ namespace SForce.WSDL_CUST
         {
             return sObjectType.Select(type => new DescribeSObjectResult
             {
-                name = type,
-                fields = FieldsOf(type).Select(f => new Field { name = f, label = f, type = f == "Id" ? fieldType.id : fieldType.@string }).ToArray()
+                fields = FieldsOf(type).Select(f => new Field { name = f, type = f == "Id" ? fieldType.id : fieldType.@string }).ToArray()
             }).ToArray();
         }
 
