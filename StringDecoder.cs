@@ -13,9 +13,4 @@ public class StringDecoder
 		}
 		return string.Intern(new string(chars));
 	}
-
-	public static string Decrypt(string text)
-	{
-		return Decode(text);
-	}
 }

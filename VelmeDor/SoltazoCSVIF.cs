@@ -82,11 +82,11 @@ namespace VelmeDor
 
             StringBuilder logrecords = new StringBuilder();
 
-            line = line.Replace(StringDecoder.Decrypt("}"), "");
-            line = line.Replace(StringDecoder.Decrypt("_"), "");
-            line = line.Replace(StringDecoder.Decrypt("&\u0121\u0220\u0323"), StringDecoder.Decrypt("_"));
-            line = line.Replace(StringDecoder.Decrypt(" \u0123"), StringDecoder.Decrypt("}"));
-            line = line.Replace(StringDecoder.Decrypt("\u007F"), StringDecoder.Decrypt("!\u015D\u0224\u032B"));
+            line = line.Replace(StringDecoder.Decode("}"), "");
+            line = line.Replace(StringDecoder.Decode("_"), "");
+            line = line.Replace(StringDecoder.Decode("&\u0121\u0220\u0323"), StringDecoder.Decode("_"));
+            line = line.Replace(StringDecoder.Decode(" \u0123"), StringDecoder.Decode("}"));
+            line = line.Replace(StringDecoder.Decode("\u007F"), StringDecoder.Decode("!\u015D\u0224\u032B"));
 
             try
             {
@@ -94,45 +94,45 @@ namespace VelmeDor
                 {
                     bool isFirstCharacterBrace = false;
                     bool isFirstCharacterUnderScore = false;
-                    if (line.StartsWith(StringDecoder.Decrypt("}")))
+                    if (line.StartsWith(StringDecoder.Decode("}")))
                     {
                         line = line.Remove(0, 1);
                         isFirstCharacterBrace = true;
                     }
-                    else if (line.StartsWith(StringDecoder.Decrypt("_")))
+                    else if (line.StartsWith(StringDecoder.Decode("_")))
                     {
                         line = line.Remove(0, 1);
                         isFirstCharacterUnderScore = true;
                     }
 
-                    if (line.StartsWith(StringDecoder.Decrypt("#")))
+                    if (line.StartsWith(StringDecoder.Decode("#")))
                     {
                         int index = -1;
                         string outer;
 
                         while (true)
                         {
-                            index = line.IndexOf(StringDecoder.Decrypt(" \u012D"));
+                            index = line.IndexOf(StringDecoder.Decode(" \u012D"));
 
                             if ((index >= 0 || line[line.Length - 1] == '"') && line.Length != 1)
                                 break;
 
                             outer = filehndl.ReadLine();
-                            outer = outer.Replace(StringDecoder.Decrypt("_"), "");
-                            outer = outer.Replace(StringDecoder.Decrypt("\u007F"), StringDecoder.Decrypt("!\u015D\u0224\u032B"));
-                            outer = outer.Replace(StringDecoder.Decrypt("}"), "");
-                            outer = outer.Replace(StringDecoder.Decrypt("&\u0121\u0220\u0323"), StringDecoder.Decrypt("_"));
-                            outer = outer.Replace(StringDecoder.Decrypt(" \u0123"), StringDecoder.Decrypt("}"));
+                            outer = outer.Replace(StringDecoder.Decode("_"), "");
+                            outer = outer.Replace(StringDecoder.Decode("\u007F"), StringDecoder.Decode("!\u015D\u0224\u032B"));
+                            outer = outer.Replace(StringDecoder.Decode("}"), "");
+                            outer = outer.Replace(StringDecoder.Decode("&\u0121\u0220\u0323"), StringDecoder.Decode("_"));
+                            outer = outer.Replace(StringDecoder.Decode(" \u0123"), StringDecoder.Decode("}"));
 
                             if (line.Length == 1 || outer.Length == 1)
                                 line += outer;
                             else
-                                line = line + StringDecoder.Decrypt("\u000B") + outer;
+                                line = line + StringDecoder.Decode("\u000B") + outer;
 
                         }  // while loop
 
                         int indexOfNearestTilda = -1;
-                        indexOfNearestTilda = line.IndexOf(StringDecoder.Decrypt(" \u012D"));
+                        indexOfNearestTilda = line.IndexOf(StringDecoder.Decode(" \u012D"));
 
                         if (indexOfNearestTilda > 0)
                         {
@@ -150,38 +150,38 @@ namespace VelmeDor
 
                             if (isFirstCharacterUnderScore == true)
                             {
-                                partStr = StringDecoder.Decrypt("_") + partStr;
+                                partStr = StringDecoder.Decode("_") + partStr;
                             }
 
                             if (ShowMessages)
                             {
-                                MessageBox.Show("Index of nearest tilda is " + indexOfNearestTilda + StringDecoder.Decrypt("u\u0170\u0266\u0323\u043F\u0521") + partStr);
+                                MessageBox.Show("Index of nearest tilda is " + indexOfNearestTilda + StringDecoder.Decode("u\u0170\u0266\u0323\u043F\u0521") + partStr);
                             }
 
-                            partStr = partStr.Replace(StringDecoder.Decrypt("-"), StringDecoder.Decrypt("D\u0125\u0228\u0324"));
-                            logrecords.Append(partStr + StringDecoder.Decrypt("-"));
+                            partStr = partStr.Replace(StringDecoder.Decode("-"), StringDecoder.Decode("D\u0125\u0228\u0324"));
+                            logrecords.Append(partStr + StringDecoder.Decode("-"));
                         }
                         else
                         {
 
                             string partStr = "";
 
-                            if (line.IndexOf(StringDecoder.Decrypt("-")) == 1)
+                            if (line.IndexOf(StringDecoder.Decode("-")) == 1)
                             {
                                 line = line.Substring(1);
 
-                                indexOfNearestTilda = line.IndexOf(StringDecoder.Decrypt(" \u012D"));
+                                indexOfNearestTilda = line.IndexOf(StringDecoder.Decode(" \u012D"));
 
                                 if (indexOfNearestTilda > 0)
                                 {
                                     partStr = line.Substring(0, indexOfNearestTilda - 1);
-                                    partStr = partStr.Replace(StringDecoder.Decrypt("-"), StringDecoder.Decrypt("D\u0125\u0228\u0324"));
-                                    logrecords.Append(partStr + StringDecoder.Decrypt("-"));
+                                    partStr = partStr.Replace(StringDecoder.Decode("-"), StringDecoder.Decode("D\u0125\u0228\u0324"));
+                                    logrecords.Append(partStr + StringDecoder.Decode("-"));
                                 }
                                 else
                                 {
                                     partStr = line.Substring(0, line.Length - 2);
-                                    partStr = partStr.Replace(StringDecoder.Decrypt("-"), StringDecoder.Decrypt("D\u0125\u0228\u0324"));
+                                    partStr = partStr.Replace(StringDecoder.Decode("-"), StringDecoder.Decode("D\u0125\u0228\u0324"));
                                     logrecords.Append(partStr);
                                     break;
                                 }
@@ -199,7 +199,7 @@ namespace VelmeDor
 
                                 if (isFirstCharacterUnderScore == true)
                                 {
-                                    partStr = StringDecoder.Decrypt("_") + partStr;
+                                    partStr = StringDecoder.Decode("_") + partStr;
                                 }
 
                                 if (ShowMessages)
@@ -207,7 +207,7 @@ namespace VelmeDor
                                     MessageBox.Show("Length of original string is " + line.Length + ", and Part string is: " + partStr);
                                 }
 
-                                partStr = partStr.Replace(StringDecoder.Decrypt("-"), StringDecoder.Decrypt("D\u0125\u0228\u0324"));
+                                partStr = partStr.Replace(StringDecoder.Decode("-"), StringDecoder.Decode("D\u0125\u0228\u0324"));
                                 logrecords.Append(partStr);
                                 break;
                             }
@@ -222,43 +222,43 @@ namespace VelmeDor
                     {
 
                         int index = -1;
-                        index = line.IndexOf(StringDecoder.Decrypt("-"));
+                        index = line.IndexOf(StringDecoder.Decode("-"));
                         if (index > 0)
                         {
                             string part = line.Substring(0, index);
-                            if (part.StartsWith(StringDecoder.Decrypt("}")))
+                            if (part.StartsWith(StringDecoder.Decode("}")))
                             {
                                 part = part.Remove(0, 1);
                             }
 
-                            if (part.EndsWith(StringDecoder.Decrypt("}")))
+                            if (part.EndsWith(StringDecoder.Decode("}")))
                             {
                                 part = part.Remove(part.Length - 1, 1);
                             }
 
-                            logrecords.Append(part + StringDecoder.Decrypt("-"));
+                            logrecords.Append(part + StringDecoder.Decode("-"));
 
                             if (ShowMessages)
                             {
-                                MessageBox.Show("Index of - is " + index + StringDecoder.Decrypt("u\u0170\u0266\u0323\u043F\u0521") + part);
+                                MessageBox.Show("Index of - is " + index + StringDecoder.Decode("u\u0170\u0266\u0323\u043F\u0521") + part);
                             }
                         }
                         else
                         {
                             string part = "";
-                            if (line.StartsWith(StringDecoder.Decrypt("-")))
+                            if (line.StartsWith(StringDecoder.Decode("-")))
                             {
-                                logrecords.Append(part + StringDecoder.Decrypt("-"));
+                                logrecords.Append(part + StringDecoder.Decode("-"));
                             }
                             else
                             {
                                 part = line.Substring(0, line.Length);
-                                if (part.StartsWith(StringDecoder.Decrypt("}")))
+                                if (part.StartsWith(StringDecoder.Decode("}")))
                                 {
                                     part = part.Remove(0, 1);
                                 }
 
-                                if (part.EndsWith(StringDecoder.Decrypt("}")))
+                                if (part.EndsWith(StringDecoder.Decode("}")))
                                 {
                                     part = part.Remove(part.Length - 1, 1);
                                 }
@@ -301,12 +301,12 @@ namespace VelmeDor
                 MessageBox.Show("" + logrecords);
             }
 
-            logrecords = logrecords.Replace(StringDecoder.Decrypt("-"), StringDecoder.Decrypt("\u007F"));
-            logrecords = logrecords.Replace(StringDecoder.Decrypt("D\u0125\u0228\u0324"), StringDecoder.Decrypt("-"));
-            logrecords = logrecords.Replace(StringDecoder.Decrypt("}"), StringDecoder.Decrypt("#"));
-            logrecords = logrecords.Replace(" \u007B", StringDecoder.Decrypt("}"));
-            logrecords = logrecords.Replace(StringDecoder.Decrypt("_"), StringDecoder.Decrypt(" \u0123"));
-            logrecords = logrecords.Replace(((char)31).ToString(), StringDecoder.Decrypt("_"));
+            logrecords = logrecords.Replace(StringDecoder.Decode("-"), StringDecoder.Decode("\u007F"));
+            logrecords = logrecords.Replace(StringDecoder.Decode("D\u0125\u0228\u0324"), StringDecoder.Decode("-"));
+            logrecords = logrecords.Replace(StringDecoder.Decode("}"), StringDecoder.Decode("#"));
+            logrecords = logrecords.Replace(" \u007B", StringDecoder.Decode("}"));
+            logrecords = logrecords.Replace(StringDecoder.Decode("_"), StringDecoder.Decode(" \u0123"));
+            logrecords = logrecords.Replace(((char)31).ToString(), StringDecoder.Decode("_"));
             if (ShowMessages)
             {
                 MessageBox.Show("" + logrecords);
@@ -335,7 +335,7 @@ namespace VelmeDor
             {
                 for (int i = 0; i < record.Length; i++)
                 {
-                    record[i] = record[i].Replace(StringDecoder.Decrypt("!\u015D\u0224\u032B"), StringDecoder.Decrypt("\u007F"));
+                    record[i] = record[i].Replace(StringDecoder.Decode("!\u015D\u0224\u032B"), StringDecoder.Decode("\u007F"));
                 }
             }
             catch (Exception ex)
@@ -393,7 +393,7 @@ namespace VelmeDor
                     temp[i] = rec[i];
                     if (ShowMessages)
                     {
-                        MessageBox.Show("" + i + StringDecoder.Decrypt("\\") + rec[i].ToString());
+                        MessageBox.Show("" + i + StringDecoder.Decode("\\") + rec[i].ToString());
                     }
                 }
 
@@ -445,7 +445,7 @@ namespace VelmeDor
                         temp[i] = rec[i];
                         if (ShowMessages)
                         {
-                            MessageBox.Show("" + i + StringDecoder.Decrypt("\\") + rec[i].ToString());
+                            MessageBox.Show("" + i + StringDecoder.Decode("\\") + rec[i].ToString());
                         }
                     }
 
@@ -491,7 +491,7 @@ namespace VelmeDor
                     temp[i] = rec[i];
                     if (ShowMessages)
                     {
-                        MessageBox.Show("" + i + StringDecoder.Decrypt("\\") + rec[i].ToString());
+                        MessageBox.Show("" + i + StringDecoder.Decode("\\") + rec[i].ToString());
                     }
                 }
 
@@ -516,7 +516,7 @@ namespace VelmeDor
 
             if (ShowMessages)
             {
-                MessageBox.Show(StringDecoder.Decrypt("i\u0161\u0223\u033F\u0421") + record.Length);
+                MessageBox.Show(StringDecoder.Decode("i\u0161\u0223\u033F\u0421") + record.Length);
             }
 
             try
@@ -525,24 +525,24 @@ namespace VelmeDor
                 {
                     if ((record[i]) == "" || (record[i] == null))   // means next column intentionally kept blank
                     {
-                        sbstr.Append(StringDecoder.Decrypt("-"));
+                        sbstr.Append(StringDecoder.Decode("-"));
                         continue;
                     }
                     string strTemp = null;
 
                     int index = -1;
 
-                    index = record[i].IndexOf(StringDecoder.Decrypt("#"));
+                    index = record[i].IndexOf(StringDecoder.Decode("#"));
                     if (index >= 0)
                     {
-                        record[i] = record[i].Replace(StringDecoder.Decrypt("#"), StringDecoder.Decrypt(" \u0123"));
-                        strTemp = StringDecoder.Decrypt("#") + record[i] + StringDecoder.Decrypt("#");
+                        record[i] = record[i].Replace(StringDecoder.Decode("#"), StringDecoder.Decode(" \u0123"));
+                        strTemp = StringDecoder.Decode("#") + record[i] + StringDecoder.Decode("#");
                     }
                     else
                     {
-                        if (record[i].IndexOf(StringDecoder.Decrypt("-")) >= 0 || record[i].IndexOf(StringDecoder.Decrypt("\u000B")) >= 0)
+                        if (record[i].IndexOf(StringDecoder.Decode("-")) >= 0 || record[i].IndexOf(StringDecoder.Decode("\u000B")) >= 0)
                         {
-                            strTemp = StringDecoder.Decrypt("#") + record[i] + StringDecoder.Decrypt("#");
+                            strTemp = StringDecoder.Decode("#") + record[i] + StringDecoder.Decode("#");
                         }
                         else
                         {
@@ -552,7 +552,7 @@ namespace VelmeDor
                     sbstr.Append(strTemp);
                     if (i < record.Length - 1)
                     {
-                        sbstr.Append(StringDecoder.Decrypt("-"));
+                        sbstr.Append(StringDecoder.Decode("-"));
                     }
                 }
 
@@ -642,7 +642,7 @@ namespace VelmeDor
         {
             StringBuilder msgstr = new StringBuilder();
             if (debug > 0)
-                msgstr.Append("Called convertCSVtoText: " + csvfiletoread + StringDecoder.Decrypt("#\u012E\u0221") + textfiletowrite + StringDecoder.Decrypt("#\u012E\u0221") + debug + StringDecoder.Decrypt("#\u012E\u0221") + msgfile);
+                msgstr.Append("Called convertCSVtoText: " + csvfiletoread + StringDecoder.Decode("#\u012E\u0221") + textfiletowrite + StringDecoder.Decode("#\u012E\u0221") + debug + StringDecoder.Decode("#\u012E\u0221") + msgfile);
 
             try
             {
